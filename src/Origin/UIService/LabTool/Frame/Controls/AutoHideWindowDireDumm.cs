@@ -1,0 +1,12 @@
+namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
+{
+	internal struct AutoHideWindowDireDumm
+	{
+        public AutoHideWindowDirection Dire;
+		public AutoHideWindowDireDumm(AutoHideWindowDirection dire)
+		{
+			Dire = dire;
+		}
+	}
+
+}
