@@ -166,6 +166,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
                 typeof(IVariable),
                 typeof(IDescriptorType)));
             inspector.ValueFieldChanged += new EventHandler(inspector_ValueFieldChanged);
+            inspector.SetItemizer(itemizer);
+            inspector.SetMessenger(messenger);
             inspectors.Add(inspector);
             dialog.AddControl(inspector.InspectorControl, "Module Variable");
         }
@@ -177,6 +179,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
                 typeof(IVariable),
                 typeof(INumericType)));
             inspector.ValueFieldChanged += new EventHandler(inspector_ValueFieldChanged);
+            inspector.SetItemizer(itemizer);
+            inspector.SetMessenger(messenger);
             inspectors.Add(inspector);
             dialog.AddControl(inspector.InspectorControl, "Numeric Variable");
         }
@@ -188,6 +192,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
                 typeof(IVariable),
                 typeof(IStringType)));
             inspector.ValueFieldChanged += new EventHandler(inspector_ValueFieldChanged);
+            inspector.SetItemizer(itemizer);
+            inspector.SetMessenger(messenger);
             inspectors.Add(inspector);
             dialog.AddControl(inspector.InspectorControl, "String Variable");
         }
@@ -199,6 +205,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
                 typeof(IVariable),
                 typeof(IVectorDataType)));
             inspector.ValueFieldChanged += new EventHandler(inspector_ValueFieldChanged);
+            inspector.SetItemizer(itemizer);
+            inspector.SetMessenger(messenger);
             inspectors.Add(inspector);
             dialog.AddControl(inspector.InspectorControl, "Vector Data Variable");
 

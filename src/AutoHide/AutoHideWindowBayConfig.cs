@@ -159,6 +159,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
     public AutoHideWindowPaneConfig MainPane
     {
       get { return _mainPane; }
+      set { _mainPane = value; }
     }
     internal int TopLeftIndex
     {

@@ -25,6 +25,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		{
 			IStringVariableDefinition local = (IStringVariableDefinition)target;
 			local.Value = val;
+			onStatementChanged();
 		}
 		private string getValue()
 		{

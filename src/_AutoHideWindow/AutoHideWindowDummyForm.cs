@@ -68,7 +68,9 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
           FloatOn,
           DockWith,
           MergeInto,
-          Cancel
+          Cancel,
+          ContainerFull,
+          Division
         }
 
         public TextType ShowTextType

@@ -679,6 +679,62 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
     }
     #endregion
 
+    #region events
+    internal ChangedPaneCompositionEventHandler EAfterCreatePane {
+      get { return this.e_afterCreatePane; }
+    }
+
+    internal ChangedPaneCompositionEventHandler EAfterDockedPane {
+      get { return this.e_afterDockedPane; }
+    }
+
+    internal ChangedPaneCompositionEventHandler EAfterMergedPane {
+      get { return this.e_afterMergedPane; }
+    }
+
+    internal CancelAndDisposeEventHandler EBeforeClosePane {
+      get { return this.e_beforeClosePane; }
+    }
+
+    /// <summary>trueの間、タブページが0になってもペインを閉じません。</summary>
+    internal bool SuspendBeforeClosePane {
+      set { this._suspendAll = value; }
+    }
+    #endregion
+
+    /// <summary>AutoHideWindowBay.LoadFromから、設定のタブページをこのペインに戻します。</summary>
+    internal void LoadFrom(AutoHideWindowPaneConfig conf, AutoHideWindowBay bay) {
+      List<AutoHideWindowTabPage> pages = new List<AutoHideWindowTabPage>();
+      if (conf.PageList != null) {
+        foreach (AutoHideWindowTabPageInfo tpi in conf.PageList) {
+          AutoHideWindowTabPage page = conf.GetPage(tpi);
+          if (page != null) {
+            pages.Add(page);
+          }
+        }
+      }
+      this.BeginUpdate();
+      this.IsFixedPane = conf.IsFixedPane;
+      List<AutoHideWindowTabPage> olds = new List<AutoHideWindowTabPage>(this._tps);
+      olds.AddRange(pages);
+      foreach (AutoHideWindowTabPage page in olds) {
+        AutoHideWindowPane owner = page.Parent as AutoHideWindowPane;
+        if (owner != null) {
+          owner._tps.SuspendOnPage0 = true;
+          owner.Remove(page);
+          owner._tps.SuspendOnPage0 = false;
+        }
+        if (!pages.Contains(page)) {
+          conf.TrashPages.Add(page);
+        }
+      }
+      this.AddRange(pages.ToArray());
+      if (conf.SelectedIndex > -1) {
+        this._tps.SelectedIndex = conf.SelectedIndex;
+      }
+      this.EndUpdate(false);
+    }
+
     #region Dock Methods
     internal Size GetInitPaneSize(AutoHideWindowPane pane) {
       return this.GetInitPaneSize(pane, this.DockRect);

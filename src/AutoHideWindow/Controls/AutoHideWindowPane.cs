@@ -152,12 +152,17 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 
             InitializeSubComponent();
             InitializeComponent();
+            InitializeDockItems(root as AutoHideWindowPane);
+            InitializeMenuTool();
             BeginUpdate();
             base.InitalizeMainProperties(root);
             InitializeText(root);
             EndUpdate(false);
 
             _tabbar.ButtonPin.MouseClick += new MouseEventHandler(this.ButtonPin_MouseClick); 
+            _tabbar.ButtonTool.Click += new EventHandler(this.ButtonTool_Click);
+            _tabbar.ButtonClose.Click += new EventHandler(this.ButtonClose_Click);
+            _buttonClose.Click += new EventHandler(this.ButtonClose_Click);
             _timerSliding = new Timer();
             this._timerSliding.Tick += new System.EventHandler(this._timer_TickL);
             this._timerSliding.Interval = 100;
@@ -246,6 +251,64 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
             
             
         }
+
+        #region Update
+        public override void BeginUpdate()
+        {
+            if (_updateCount++ == 0)
+            {
+                SendMessageA(this.Handle, (uint)Messages.WM_SETREDRAW, 0u, 0u);
+            }
+            this.SuspendLayout();
+        }
+
+        public override void EndUpdate()
+        {
+            EndUpdate(true, true);
+        }
+
+        internal void EndUpdate(bool doInvalidate)
+        {
+            EndUpdate(doInvalidate, true);
+        }
+
+        internal void EndUpdate(bool doInvalidate, bool doLayout)
+        {
+            if (_updateCount == 0)
+                throw new InvalidOperationException("BeginUpdate and EndUpdate must be called the same number of times.");
+            if (--_updateCount > 0)
+            {
+                this.ResumeLayout(false);
+                return;
+            }
+            if (doLayout)
+                _le.Layout(this, EmptyLayout);
+            this.ResumeLayout(false);
+            SendMessageA(this.Handle, (uint)Messages.WM_SETREDRAW, 1u, 0u);
+            if (doInvalidate)
+                this.Invalidate(true);
+            if (this.SelectedTab != null)
+                _tps.SetText(this.SelectedTab);
+            if (!_suspendChangedSelectedIndex && _lastSelectedIndex != _tps.SelectedIndex)
+            {
+                _lastSelectedIndex = _tps.SelectedIndex;
+                if (e_changedSelectedIndex != null)
+                    e_changedSelectedIndex(this, EventArgs.Empty);
+            }
+        }
+
+        internal void DoUpdate()
+        {
+            BeginUpdate();
+            EndUpdate();
+        }
+
+        [Browsable(false)]
+        public override int UpdateDepth
+        {
+            get { return _updateCount; }
+        }
+        #endregion
 
         private void _tabbar_DragEnter(object sender, DragEventArgs e)
         {
@@ -479,6 +542,8 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
             _cmTool = new ContextMenuStrip();
 
             
+            _menuDock = new ToolStripMenuItem("&Dockable");
+            _menuNoFloating = new ToolStripMenuItem("固定ペイン(&N)");
             _menuSep1 = new ToolStripSeparator();
             
             _menuNoFloating.Checked = _isFixedPane;
@@ -488,6 +553,8 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
             this._menuDock.Click+=new EventHandler(toolDocking_Click); 
             this._menuNoFloating.Click+=new EventHandler(toolNoFloating_Click); 
 
+            _cmTool.Items.Add("フローティング(&F)", null, new EventHandler(_menuFloat_Click));
+            _cmTool.Items.Add(_menuSep1);
             _cmTool.Items.Add(_menuNoFloating);
             _cmTool.Items.Add(_menuDock);
 
@@ -517,10 +584,30 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 
         private void _menuFloat_Click(object sender, EventArgs e)
         {
+            this.FloatThis();
         }
 
         private void ButtonTool_Click(object sender, EventArgs e)
         {
+            ShowMenuOnControl(this._cmTool, (Control)sender, this._tabbar, AutoHideWindowDirection.Top);
+        }
+
+        private void ButtonClose_Click(object sender, EventArgs e)
+        {
+            AutoHideWindowTabPage tp = this.SelectedTab;
+            if (tp == null)
+                return;
+            BeforeCloseTabPageEventArgs arg = new BeforeCloseTabPageEventArgs(tp);
+            if (this.e_beforeCloseTabPage != null)
+                this.e_beforeCloseTabPage(this, arg);
+            if (arg.Cancel || arg.CancelPages[0])
+                return;
+            string key = tp.Name;
+            this.Remove(tp);
+            if (arg.DisposePages[0])
+                tp.Dispose();
+            if (this.e_afterCloseTabPage != null)
+                this.e_afterCloseTabPage(this, new AfterCloseTabPageEventArgs(key));
         }
 
         private void _buttonTool_MouseClick(object sender, MouseEventArgs e)

@@ -2,7 +2,7 @@ using System;
 using Agilent.BELDEREX.Scripting.Program.ServiceInterface;
 using Agilent.BELDEREX.Scripting.ServiceInterface;
 using Agilent.BELDEREX.GuiModels;
-using ProgCapt=Agilent.BELDEREX.Scripting.Program.ServiceInterface.ProgramComponentEditorCaptions; 
+using ProgCapt=Agilent.BELDEREX.Scripting.Operation.ProgramComponentEditorCaptions; 
 
 namespace Agilent.BELDEREX.Scripting.Operation
 {

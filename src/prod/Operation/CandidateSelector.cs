@@ -9,38 +9,6 @@ using Agilent.BELDEREX.Scripting.Program.ServiceInterface;
 namespace Agilent.BELDEREX.Scripting.Operation
 {
     /// <summary>
-    /// Interface for CandidateSelector UI.
-    /// </summary>
-    public interface ICandidateSelectorControl
-    {
-        /// <summary>
-        /// Selects a specified ProgramComponentProvider object.
-        /// </summary>
-        CandidateSelectorTarget SelectorTarget
-        {
-            set;
-        }
-
-        /// <summary>
-        /// Selected ProgramComponentProvider object.
-        /// </summary>
-        IProgramComponentProvider SelectedCandidate
-        {
-            get;
-        }
-
-        /// <summary>
-        /// Occurs when another IProgramComponentProvider object is selected. 
-        /// </summary>
-        event EventHandler SelectedCandidateChanged;
-
-        /// <summary>
-        /// Occurs when Drag operation begin. 
-        /// </summary>
-        event EventHandler DragBegin;
-    }
-
-    /// <summary>
     /// Controller class for UI that selects the IProgramComponentProvider object.
     /// </summary>
     public abstract class CandidateSelector : IObjectGuiMediator

@@ -139,7 +139,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
                     IProgramComponentProviderGroupCoordinator coordinator = coordinatorProviderSet.Create(group);
                     coordinator.SelectedChanged += new EventHandler(selectorControl_SelectedCandidateChanged);
                     list.Add(coordinator);
-                    AddTabPage(group.Name, coordinator.Gui);
+                    AddTabPage(group.Name, (Control)coordinator.Gui);
                 }
             }
             this.coordinators = (IProgramComponentProviderGroupCoordinator[])(list.ToArray(typeof(IProgramComponentProviderGroupCoordinator)));
@@ -255,6 +255,11 @@ namespace Agilent.BELDEREX.Scripting.Operation
                 {
                     this.tabControl.TabPages.Clear();
                     this.tabControl.TabPages.AddRange(((TabPage[])(tabs.ToArray(typeof(TabPage)))));
+                    // keep the provider group tabs, which are not in tabs
+                    foreach (IProgramComponentProviderGroupCoordinator coordinator in this.coordinators)
+                    {
+                        this.tabControl.TabPages.Add((TabPage)((Control)coordinator.Gui).Parent);
+                    }
                 }
                 if (selectedPage != null)
                 {

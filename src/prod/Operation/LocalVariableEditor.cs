@@ -49,6 +49,19 @@ namespace Agilent.BELDEREX.Scripting.Operation
             this.target = initTarget;
         }
 
+        /// <summary>
+        /// Occurs when the edit operation changes the LocalVariableDefinition object.
+        /// </summary>
+        public event System.EventHandler StatementChanged;
+
+        /// <summary>
+        /// Method to raise StatementChanged.
+        /// </summary>
+        protected void onStatementChanged()
+        {
+            if (this.StatementChanged != null) this.StatementChanged(this, System.EventArgs.Empty);
+        }
+
         #region IObjectGuiMediator Implementation
         /// <summary>
         /// LocalVariableDefinition object subject to the edit operation.
@@ -109,6 +122,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
         {
             ILocalVariableDefinition definition = this.target;
             definition.Name = name;
+            this.onStatementChanged();
         }
 
         private string getName()
@@ -121,6 +135,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
         {
             ILocalVariableDefinition definition = this.target;
             definition.Description = description;
+            this.onStatementChanged();
         }
 
         private string getDescription()

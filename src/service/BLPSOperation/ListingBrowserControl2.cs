@@ -1152,7 +1152,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				&& null != insertComponentCallback)
 			{
 				this.insertComponentCallback(
-					(int)this.selectedLines[0], e.Data
+					this.GetDropLine(e), e.Data
 				);
 			}
 		}
@@ -1175,11 +1175,19 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				&& 1 == this.selectedLines.Count
 				&& null != testComponentInsertionCallback
 				&& this.testComponentInsertionCallback(
-				(int)this.selectedLines[0], e.Data))
+				this.GetDropLine(e), e.Data))
 			{
 				return DragDropEffects.Copy;
 			}
 			return DragDropEffects.None;
+		}
+
+		// カーソルの下の行番号を求める（行がなければ -1）
+		private int GetDropLine(DragEventArgs e)
+		{
+			Point point = this.listingListView.PointToClient(new Point(e.X, e.Y));
+			ListViewItem item = this.listingListView.GetItemAt(point.X, point.Y);
+			return (null != item) ? item.Index : -1;
 		}
 
 		private void listingListBox_GotFocus(object sender, EventArgs e)
@@ -1671,4 +1679,20 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		{
 		}
 	}
+
+    /// <summary>
+    /// LineClickedEventHandlerに渡す選択Lineを格納するクラス
+    /// </summary>
+    public class LineClickedEventArgs {
+        public LineClickedEventArgs(int initIndex) {
+            this.index = initIndex;
+        }
+
+        private int index;
+        public int Index {
+            get {
+                return index;
+            }
+        }
+    }
 }

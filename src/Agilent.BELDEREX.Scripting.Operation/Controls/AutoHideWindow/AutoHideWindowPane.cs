@@ -297,6 +297,29 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
                 this.DisposeCursor();
                
             }
+            else if (e.Button == MouseButtons.Right && this._rectTabs.Contains(e.Location))
+            {
+                if (this._cmPageSelClosedNoClick)
+                {
+                    this.ReInitializePageSelector();
+                }
+                this.ShowTabPageSelectMenu();
+                if (this._cmPageSelector.Items.Count > 0)
+                {
+                    this._cmPageSelector.Show(this, e.Location);
+                }
+            }
+            else if (!this.FindAndSelectTabFromPoint(e.Location))
+            {
+                if (this.HitTestForLButtonL(e.Location))
+                {
+                    this.SelectPrevTab(false);
+                }
+                else if (this.HitTestForLButtonR(e.Location))
+                {
+                    this.SelectNextTab(false);
+                }
+            }
             
             base.OnMouseUp(e);
         }

@@ -631,6 +631,11 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 			get { return btnPin; }
 		}
 
+		internal ButtonPin ButtonTool
+		{
+			get { return btnTool; }
+		}
+
 		public override string Text
 		{
 			get
@@ -1903,6 +1908,8 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 			// AutoHideWindowTabBar
 			// 
 			this.Controls.Add(this.btnPin);
+			this.Controls.Add(this.btnTool);
+			this.Controls.Add(this.btnClose);
 			this.Size = new System.Drawing.Size(166, 16);
 			this.ResumeLayout(false);
 		}

@@ -18,7 +18,9 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 		/// <summary>Bottom</summary>
 		Bottom, 
 		/// <summary>Right</summary>
-		Right
+		Right,
+		/// <summary>Middle</summary>
+		Middle
 	}
 
 	/// <summary>This value is used to indicate the status of tab pane</summary>
@@ -29,7 +31,9 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 		/// <summary>Hiding the page</summary>
 		Hiding ,
 		/// <summary>Automatic show the page</summary>
-		AutoShowing
+		AutoShowing,
+		/// <summary>Shown and pinned</summary>
+		Show
 	}
 
 

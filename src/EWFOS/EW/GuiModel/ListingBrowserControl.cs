@@ -894,19 +894,4 @@ namespace Agilent.BELDEREX.Scripting.Operation {
         #endregion
     }
 
-    /// <summary>
-    /// LineClickedEventHandlerに渡す選択Lineを格納するクラス
-    /// </summary>
-    public class LineClickedEventArgs {
-        public LineClickedEventArgs(int initIndex) {
-            this.index = initIndex;
-        }
-
-        private int index;
-        public int Index {
-            get {
-                return index;
-            }
-        }
-    }
 }

@@ -162,8 +162,6 @@ namespace Agilent.BELDEREX.Scripting.Operation {
 
             variableInspectorCollection = new VariableInspectorCollection();
 
-            buildProgramCompnentProviderGroupUI(initProgramSequence.ProgramComponentProviderGroupSet, pluginProviderGroupCoordinatorProviderSet);
-
             rebuildListingTable();
 
             ListingTableItem tableItem = (ListingTableItem )listingTable[2];
@@ -223,6 +221,7 @@ namespace Agilent.BELDEREX.Scripting.Operation {
             this.itemizer = itemizer;
 
             this.programEditorControl2.SetItemizer(itemizer);
+            this.variableInspectorCollection.SetItemizer(itemizer);
         }
 
         //---------------------------------------------------------------
@@ -232,6 +231,7 @@ namespace Agilent.BELDEREX.Scripting.Operation {
             this.messenger = messenger;
 
             this.programEditorControl2.SetMessenger(messenger);
+            this.variableInspectorCollection.SetMessenger(messenger);
         }
 
         public void ResetWindowLayout() {
@@ -278,9 +278,18 @@ namespace Agilent.BELDEREX.Scripting.Operation {
 
         private bool programEditorControl2_TestComponentInsertion(int line, IDataObject componentData) {
             string[] formats = componentData.GetFormats();
-            if (formats.Length > 0) {
+            if (formats.Length > 0 && line > 1) {
                 object data = componentData.GetData(formats[0]);
-                return (data is IProgramComponent);
+                // the drag carries a statement of the selected candidate: the model must offer that candidate
+                // after the line above the drop, as updateCandidateSelection asks it for the selected line.
+                IProgramComponentProviderSetCollection candidates = programSequence.GetProviderCandidates(((ListingTableItem )listingTable[line - 1]).Component);
+                for (int i = 0; candidates != null && i < candidates.Count; i++) {
+                    for (int j = 0; j < candidates[i].Count; j++) {
+                        if (candidates[i][j] == programEditorControl2.SelectedCandidate) {
+                            return (data is IProgramComponent);
+                        }
+                    }
+                }
             }
             return false;
         }
@@ -297,6 +306,7 @@ namespace Agilent.BELDEREX.Scripting.Operation {
                     programSequence.InitializeComponent(component);
 
                     programEditorControl2.SuspendLayout();
+                    programEditorControl2_LineClicked(this, new LineClickedEventArgs(line));
                     programEditorControl2.SelectionUp();
                     insertProgramComponent(component);
                     programEditorControl2.ResumeLayout(false);
@@ -1315,7 +1325,7 @@ namespace Agilent.BELDEREX.Scripting.Operation {
         private static string createMessageKey( string subkey) {
             string returnStr = String.Empty;
             if (subkey != null ) { 
-                returnStr = typeof( ProgramEditor).Namespace + Type.Delimiter + subkey 
+                returnStr = typeof( ProgramEditor2).Namespace + Type.Delimiter + subkey 
                             + Type.Delimiter + typeof(NlsMessage).Name;
             }
             return returnStr;

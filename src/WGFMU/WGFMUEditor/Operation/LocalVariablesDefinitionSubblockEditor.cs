@@ -9,7 +9,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 	/// <summary>
 	/// Summary description for LocalVariablesDefinitionSubblockEditor.
 	/// </summary>
-	public class LocalVariablesDefinitionSubblockEditor : ProgramComponentEditor, IItemizing, IMessaging
+	public class LocalVariablesDefinitionSubblockEditor : ProgramComponentEditor, IItemizing, IMessaging, IStatementChangeReporter
 	{
 		private LocalVariablesDefinitionEditorControl variablesEditorControl;
 		private LocalVariableEditorProviderSet editorProviderSet;
@@ -115,6 +115,20 @@ namespace Agilent.BELDEREX.Scripting.Operation
 
 		#endregion
 
+		#region IStatementChangeReporter Members
+
+		public event EventHandler StatementChanged;
+
+		private void editor_StatementChanged(object sender, EventArgs e)
+		{
+			if (this.StatementChanged != null)
+			{
+				this.StatementChanged(this, EventArgs.Empty);
+			}
+		}
+
+		#endregion
+
 		private void editor_AddNumericVariable(object sender, EventArgs e)
 		{
 			ILocalVariablesDefinitionSubblock target = (ILocalVariablesDefinitionSubblock)this.target;
@@ -168,6 +182,9 @@ namespace Agilent.BELDEREX.Scripting.Operation
 
 			newEditor.SetItemizer(this.itemizer);
 			newEditor.SetMessenger(this.messenger);
+
+			newEditor.StatementChanged += new EventHandler(this.editor_StatementChanged);
+			this.editor_StatementChanged(this, EventArgs.Empty);	// 変数の追加（コンストラクタ中はまだ受け手がいない）
 		}
 
 		private void editor_VariableControlRemoved(object sender, LocalVariableEditorControlRemovedEventArgs e)
@@ -179,6 +196,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 			target.Remove(localDefinition);
 
 			this.editorList.Remove(subEditor);
+			this.editor_StatementChanged(this, EventArgs.Empty);
 		}
 
 		private void editor_VariableControlMoved(object sender, LocalVariableEditorControlMovedEventArgs e)
@@ -215,6 +233,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 					}
 				}
 			}
+			this.editor_StatementChanged(this, EventArgs.Empty);
 		}
 	
 		private LocalVariableEditor findEditor(LocalVariableEditorControl control)

@@ -67,6 +67,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		{
 			INumericVariableDefinition target = (INumericVariableDefinition)this.target;
 			target.Value = new FullScaleQualifiedDouble(qd.Value);
+			this.onStatementChanged();
 		}
 
 		private IQualifiedDouble getValue()

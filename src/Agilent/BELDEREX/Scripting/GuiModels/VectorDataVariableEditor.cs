@@ -80,6 +80,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 			}
 
 			vdd.Count = new IntegralQualifiedDouble(qd.Value);
+			onStatementChanged();
 		}
 
 		private IQualifiedDouble getCountValue()
@@ -98,6 +99,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				vdd.FromToToValue = new FullScaleQualifiedDouble( qd.Value );
 				((INumericProxyManip)fromToToProxy).AssertValueChange();
 			}
+			onStatementChanged();
 		}
 
 		private IQualifiedDouble getFromToFromValue()
@@ -116,6 +118,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				vdd.FromToFromValue = new FullScaleQualifiedDouble( qd.Value );
 				((INumericProxyManip)fromToFromProxy).AssertValueChange();
 			}
+			onStatementChanged();
 		}
 
 		private IQualifiedDouble getFromToToValue()
@@ -128,6 +131,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		{
 			IVectorDataVariableDefinition vdd = target as IVectorDataVariableDefinition;
 			vdd.FromStepFromValue = new FullScaleQualifiedDouble( qd.Value );
+			onStatementChanged();
 		}
 
 		private IQualifiedDouble getFromStepFromValue()
@@ -140,6 +144,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		{
 			IVectorDataVariableDefinition vdd = target as IVectorDataVariableDefinition;
 			vdd.FromStepStepValue = new FullScaleQualifiedDouble( qd.Value );
+			onStatementChanged();
 		}
 
 		private IQualifiedDouble getFromStepStepValue()
@@ -176,6 +181,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				end = end.Add( vdd.FromToFromValue );
 				vdd.FromToToValue = new FullScaleQualifiedDouble( end.Value );
 				((INumericProxyManip)fromToToProxy).AssertValueChange();
+				onStatementChanged();
 				return;
 			}
 			else if ( vdd.Type != InitialValueType.FromStep && cs.ValueType == InitialValueType.FromStep )
@@ -194,6 +200,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 					vdd.FromStepStepValue = new FullScaleQualifiedDouble( stepStep.Value );
 					((INumericProxyManip)fromStepStepProxy).AssertValueChange();
 				}
+				onStatementChanged();
 			}
 		}
 		#endregion 転送

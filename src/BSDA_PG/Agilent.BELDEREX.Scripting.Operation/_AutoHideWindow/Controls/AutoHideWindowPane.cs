@@ -450,6 +450,63 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 
         private static LayoutEventArgs EmptyLayout = new LayoutEventArgs((Control)null, "");
 
+        #region タブページ
+        /// <summary>
+        /// タブページのコレクションを取得します。
+        /// </summary>
+        [Browsable(false)]
+        public TabPageCollection TabPages
+        {
+            get { return _tps; }
+        }
+
+        [Browsable(false)]
+        public int TabCount
+        {
+            get { return _tps.Count; }
+        }
+
+        public void Add(AutoHideWindowTabPage page)
+        {
+            _tps.Add(page);
+        }
+
+        internal void AddRange(AutoHideWindowTabPage[] pages)
+        {
+            _tps.AddRange(pages);
+        }
+
+        internal void Insert(int index, AutoHideWindowTabPage page)
+        {
+            _tps.Insert(index, page);
+        }
+
+        internal int IndexOf(AutoHideWindowTabPage page)
+        {
+            return _tps.IndexOf(page);
+        }
+
+        public bool Remove(AutoHideWindowTabPage page)
+        {
+            return _tps.Remove(page);
+        }
+
+        internal void ClearTabPages()
+        {
+            _tps.Clear();
+        }
+
+        public IEnumerator<AutoHideWindowTabPage> GetEnumerator()
+        {
+            return _tps.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return _tps.GetEnumerator();
+        }
+        #endregion
+
 		#region Members
 
 		[Serializable]

@@ -289,6 +289,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls {
 					AutoShowStopTick = Int32.MinValue;
 				}
 			}
+			SetPinStatus(this.CanHide);
 		}
 		protected override void OnMouseHover(EventArgs e) {
 			base.OnMouseHover(e);
@@ -580,6 +581,66 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls {
 		public int TabLastVisibleIndex {
 			get { return this._tabLastVisibleIndex; }
 			internal set { this._tabLastVisibleIndex = value; }
+		}
+		[Browsable(false)]
+		public AutoHideWindowTabPage SelectedTab {
+			get { return this._tps.SelectedTab; }
+		}
+		[Browsable(false)]
+		public int SelectedIndex {
+			get { return this._tps.SelectedIndex; }
+		}
+		/// <summary>
+		/// select the page; a hidden pane shows itself automatically until the mouse leaves it
+		/// </summary>
+		public void SelectTab(AutoHideWindowTabPage page) {
+			if(this._dockHiding != AutoHideWindowHideStatus.Hiding) {
+				this.BeginUpdate();
+				this._tps.SelectedTab = page;
+				this.EndUpdate();
+				return;
+			}
+			Rectangle rec = this.Bounds;
+			Size s = this.HideLastSize;
+			this.DockParentBay.BeginUpdate();
+			this.BeginUpdate();
+			this._lastHidingBound = rec;
+			this.SetHideStatus(AutoHideWindowHideStatus.AutoShowing);
+			switch(this.HideDirection) {
+				case AutoHideWindowDirection.Top:
+					this.Bounds = new Rectangle(rec.X, rec.Y, rec.Width, s.Height);
+					break;
+				case AutoHideWindowDirection.Left:
+					this.Bounds = new Rectangle(rec.X, rec.Y, s.Width, rec.Height);
+					break;
+				case AutoHideWindowDirection.Bottom:
+					this.Bounds = new Rectangle(rec.X, rec.Bottom - s.Height, rec.Width, s.Height);
+					break;
+				default:
+					this.Bounds = new Rectangle(rec.Right - s.Width, rec.Y, s.Width, rec.Height);
+					break;
+			}
+			this._tps.SelectedTab = page;
+			this.BringToFront();
+			this.EndUpdate();
+			this.DockParentBay.EndUpdate(false, UnionRect(rec, this.Bounds));
+			StartAutoShowTimer();
+		}
+		private void SelectNextTab(bool slide) {
+			SelectTabAt(this._tps.SelectedIndex + 1, slide);
+		}
+		private void SelectPrevTab(bool slide) {
+			SelectTabAt(this._tps.SelectedIndex - 1, slide);
+		}
+		/// <summary>
+		/// ChangedSelectedIndex is not asserted during sliding
+		/// </summary>
+		private void SelectTabAt(int index, bool slide) {
+			if(index > -1 && index < this._tps.Count) {
+				this._suspendChangedSelectedIndex = slide && this._le.IsSlideMode;
+				SelectTab(this._tps[index]);
+				this._suspendChangedSelectedIndex = false;
+			}
 		}
 		#endregion
 		#region layout
