@@ -69,8 +69,8 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
           DockWith,
           MergeInto,
           Cancel,
-          ContainerFull,
-          Division
+          ContainerFull = FloatOn,
+          Division = MergeInto
         }
 
         public TextType ShowTextType

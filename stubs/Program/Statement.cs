@@ -1,7 +1,6 @@
 // Stand-in for the maker's scripting service, Agilent.BELDEREX.Scripting.Program.ServiceInterface:
 // the common base of the program's statements, and the list that holds them (a program, the
 // clipboard, or what was removed from a program).
-using System;
 using System.Collections.Generic;
 using Agilent.BELDEREX.Scripting.ServiceInterface;
 

@@ -32,8 +32,8 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 		Hiding ,
 		/// <summary>Automatic show the page</summary>
 		AutoShowing,
-		/// <summary>Shown and pinned</summary>
-		Show
+		/// <summary>Shown and pinned (not hiding)</summary>
+		Show = None
 	}
 
 

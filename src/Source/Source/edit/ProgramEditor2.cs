@@ -168,7 +168,7 @@ namespace Agilent.BELDEREX.Scripting.Operation {
             IProgramComponent component = tableItem.Component;
             selectProgramComponent(component);
 
-            updateListingBrowserListingSelection();
+            updateDisplay();
 
             programEditorControl2.VisibleChanged += new EventHandler(programEditorControl2_VisibleChanged);
         }
@@ -578,7 +578,12 @@ namespace Agilent.BELDEREX.Scripting.Operation {
                     sw.WriteLine(programEditorControl2.Lines[i]);
                 }
                 sw.Close();
-                System.Diagnostics.Process.Start("Notepad", saveFileDialog.FileName);
+                try {
+                    System.Diagnostics.Process.Start("Notepad", saveFileDialog.FileName);
+                }
+                catch (System.ComponentModel.Win32Exception) {
+                    // no Notepad here (Mono on Linux): the file is written
+                }
             }
         }
 
