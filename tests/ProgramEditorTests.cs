@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Linq;
 using Agilent.BELDEREX.Scripting.Program.ServiceInterface;
 using Agilent.BELDEREX.GuiModels;
+using Agilent.BELDEREX.Scripting.AutoHideWindow.Controls;
 using Xunit;
 
 namespace Agilent.BELDEREX.Scripting.Operation.Tests
@@ -55,6 +56,8 @@ namespace Agilent.BELDEREX.Scripting.Operation.Tests
 				host.Press("Run");
 				Assert.Equal(ProgramEditorState.DebugIdle, host.WaitWhileRunning());
 				Assert.Equal(host.Line("A = A + i"), host.Control.CurrentIR);
+				OperationBrokerSet2 brokers = host.Editor.OperationBrokerSets[0];
+				Assert.True(Enumerable.Range(0, brokers.Count).Select(b => brokers[b]).Single(b => b.Caption == "Step").Active);
 				host.Press("Step");
 				Assert.Equal(ProgramEditorState.DebugIdle, host.WaitWhileRunning());
 				Assert.Equal(host.Line("Next i"), host.Control.CurrentIR);
@@ -75,6 +78,93 @@ namespace Agilent.BELDEREX.Scripting.Operation.Tests
 				host.Press("Run");
 				Assert.Equal(ProgramEditorState.Editing, host.Editor.EditorState);
 			}
+		}
+	
+		[Fact]
+		public void CopyPasteCutDeleteAndCommentOutEditTheListing()
+		{
+			using (EditorHost host = ForLoop())
+			{
+				host.Click("A = A + i");
+				host.Press("Copy");
+				host.Click("Next i");
+				host.Press("Paste");
+				Assert.Equal(new[] { "Next i", "A = A + i", "End" }, host.Lines.Skip(6));
+				host.Click(7);
+				host.Press("Cut");
+				Assert.Equal(new[] { "Next i", "End" }, host.Lines.Skip(6));
+				host.Click("A = A + i");
+				host.Press("Comment Out");
+				Assert.StartsWith("//", host.Lines[5]);
+				host.Press("Uncomment");
+				Assert.Equal("A = A + i", host.Lines[5]);
+				host.Press("Delete");
+				Assert.DoesNotContain("A = A + i", host.Lines);
+			}
+		}
+
+		[Fact]
+		public void BlockSelectionSelectsTheWholeForBlock()
+		{
+			using (EditorHost host = ForLoop())
+			{
+				host.Click("A = A + i");
+				host.Press("Block Selection");
+				host.Click("For i = 1 To 10 Step 1");
+				Assert.Equal(new[] { 4, 5, 6 }, host.Control.SelectedLines);
+				host.Press("Line Selection");
+				Assert.Equal(new[] { 4 }, host.Control.SelectedLines);
+			}
+		}
+
+		[Fact]
+		public void PauseStopsAnEndlessLoopAndAbortLeavesDebugging()
+		{
+			using (EditorHost host = new EditorHost())
+			{
+				host.Insert("Loop");
+				host.Press("Run");
+				host.Press("Pause");
+				Assert.Equal(ProgramEditorState.DebugIdle, host.WaitWhileRunning());
+				Assert.NotEqual(-1, host.Control.CurrentIR);
+				host.Press("Abort");
+				Assert.Equal(ProgramEditorState.Editing, host.Editor.EditorState);
+				Assert.Equal(-1, host.Control.CurrentIR);
+			}
+		}
+
+		[Fact]
+		public void LockDebuggingLocksTheToolBar()
+		{
+			using (EditorHost host = new EditorHost())
+			{
+				host.Editor.LockDebugging();
+				Assert.False(host.Button("Run").Enabled);
+				host.Editor.UnlockDebugging();
+				Assert.True(host.Button("Run").Enabled);
+			}
+		}
+
+		[Fact]
+		public void TheLayoutComesBackAfterARestartAndResets()
+		{
+			using (EditorHost host = new EditorHost())
+			{
+				AutoHideWindowBay bay = EditorHost.Find<AutoHideWindowBay>(host.Control);
+				bay.HidePaneToCorner(Pane(bay, "Candidates"));
+			}
+			using (EditorHost host = new EditorHost())
+			{
+				AutoHideWindowBay bay = EditorHost.Find<AutoHideWindowBay>(host.Control);
+				Assert.Equal(AutoHideWindowHideStatus.Hiding, Pane(bay, "Candidates").HideStatus);
+				host.Editor.ResetWindowLayout();
+				Assert.Equal(AutoHideWindowHideStatus.Show, Pane(bay, "Candidates").HideStatus);
+			}
+		}
+
+		private static AutoHideWindowPane Pane(AutoHideWindowBay bay, string tab)
+		{
+			return bay.Panes.Cast<AutoHideWindowPane>().Single(p => p.TabPages.Cast<AutoHideWindowTabPage>().Any(t => t.Text == tab));
 		}
 	}
 }
