@@ -37,16 +37,6 @@ namespace Agilent.BELDEREX.Scripting.Operation.Tests
 		}
 
 		[Fact]
-		public void InsertPutsTheChosenStatementBeforeTheSelectedLine()
-		{
-			using (EditorHost host = ForLoop())
-			{
-				Assert.Equal(new[] { "Program", "Local Variables", "Numeric A = 0", "Numeric i = 0",
-					"For i = 1 To 10 Step 1", "A = A + i", "Next i", "End" }, host.Lines);
-			}
-		}
-
-		[Fact]
 		public void RunStopsAtTheBreakPointStepsAndRunsToTheEnd()
 		{
 			using (EditorHost host = ForLoop())

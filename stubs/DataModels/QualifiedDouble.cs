@@ -50,11 +50,6 @@ namespace Agilent.BELDEREX.DataModels
 			set { base.Value = Math.Round(value); }
 		}
 
-		protected override IQualifiedDouble Create(double v)
-		{
-			return new IntegralQualifiedDouble(v);
-		}
-
 		public override string ToString()
 		{
 			return Value.ToString(CultureInfo.InvariantCulture);

@@ -6,11 +6,20 @@ using System.Runtime.Serialization;
 
 namespace Agilent.BELDEREX.Nls
 {
+	/// <summary>An exception made without a message shows the text keyed by its type ("Namespace.Type.NlsMessage").</summary>
 	[Serializable]
 	public class NlsException : Exception
 	{
+		private readonly bool messageByType;
+
 		public NlsException()
 		{
+			messageByType = true;
+		}
+
+		public override string Message
+		{
+			get { return messageByType ? new NlsMessage(GetType().FullName + "." + typeof(NlsMessage).Name).Value : base.Message; }
 		}
 
 		public NlsException(string message) : base(message)
@@ -35,6 +44,8 @@ namespace Agilent.BELDEREX.Nls
 				"The statements do not fit at this place of the program. Paste them anyway?" },
 			{ "Agilent.BELDEREX.Scripting.Operation.PauseDialogMessage.NlsMessage",
 				"The program pauses after the current statement. Press OK to abort it now." },
+			{ "Agilent.BELDEREX.Scripting.Operation.LiteralValueOnlyException.NlsMessage",
+				"Only a value can be entered here, not an expression." },
 		};
 
 		private readonly string key;
