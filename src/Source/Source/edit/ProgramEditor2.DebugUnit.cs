@@ -11,33 +11,27 @@ namespace Agilent.BELDEREX.Scripting.Operation {
         }
 
         private void runBroker_OnOperationSelected(object sender, EventArgs e) {
-            if (startDebugging()) {
-                ExecAsyncDelegate runAsyncDelegate = new ExecAsyncDelegate(programSequence.Run);
-                runAsyncDelegate.BeginInvoke(new AsyncCallback(runResult), null);
-            }
+            startDebugging(new ExecAsyncDelegate(programSequence.Run), new AsyncCallback(runResult));
         }
 
         private void stepBroker_OnOperationSelected(object sender, EventArgs e) {
-            if (startDebugging()) {
-                ExecAsyncDelegate stepAsyncDelegate = new ExecAsyncDelegate(programSequence.Step);
-                stepAsyncDelegate.BeginInvoke(new AsyncCallback(stepResult), null);
-            }
+            startDebugging(new ExecAsyncDelegate(programSequence.Step), new AsyncCallback(stepResult));
         }
 
         /// <summary>
-        /// Raises DebugModeStarting when the debugging starts from editing, then enters DebugRunning.
+        /// Raises DebugModeStarting when the debugging starts from editing, then enters DebugRunning
+        /// and runs the program model in the background; a handler that cancels stops the start.
         /// </summary>
-        /// <returns>false, if a handler has cancelled the start.</returns>
-        private bool startDebugging() {
+        private void startDebugging(ExecAsyncDelegate exec, AsyncCallback result) {
             if (editorState == ProgramEditorState.Editing && debugModeStarting != null) {
                 CancelEventArgs args = new CancelEventArgs();
                 debugModeStarting(this, args);
                 if (args.Cancel) {
-                    return false;
+                    return;
                 }
             }
             AssertDebugMode(ProgramEditorState.DebugRunning);
-            return true;
+            exec.BeginInvoke(result, null);
         }
     }
 }
