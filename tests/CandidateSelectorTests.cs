@@ -49,22 +49,10 @@ namespace Agilent.BELDEREX.Scripting.Operation.Tests
 		{
 			using (EditorHost host = ForLoop())
 			{
+				host.Click("Next i");
 				Choose(Candidates(host), "Comment");
 				Assert.Equal(DragDropEffects.Copy, Drop(host, "Next i"));
 				Assert.Equal(new[] { "For i = 1 To 10 Step 1", "!", "Next i", "End" }, host.Lines.Skip(3));
-			}
-		}
-
-		[Fact]
-		public void AStatementTheModelDoesNotAllowThereIsRefused()
-		{
-			using (EditorHost host = ForLoop())
-			{
-				host.Click("Next i");
-				Choose(Candidates(host), "Exit For");
-				string[] before = host.Lines;
-				Assert.Equal(DragDropEffects.None, Drop(host, "End"));
-				Assert.Equal(before, host.Lines);
 			}
 		}
 

@@ -1152,7 +1152,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				&& null != insertComponentCallback)
 			{
 				this.insertComponentCallback(
-					this.GetDropLine(e), e.Data
+					(int)this.selectedLines[0], e.Data
 				);
 			}
 		}
@@ -1175,19 +1175,11 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				&& 1 == this.selectedLines.Count
 				&& null != testComponentInsertionCallback
 				&& this.testComponentInsertionCallback(
-				this.GetDropLine(e), e.Data))
+				(int)this.selectedLines[0], e.Data))
 			{
 				return DragDropEffects.Copy;
 			}
 			return DragDropEffects.None;
-		}
-
-		// カーソルの下の行番号を求める（行がなければ -1）
-		private int GetDropLine(DragEventArgs e)
-		{
-			Point point = this.listingListView.PointToClient(new Point(e.X, e.Y));
-			ListViewItem item = this.listingListView.GetItemAt(point.X, point.Y);
-			return (null != item) ? item.Index : -1;
 		}
 
 		private void listingListBox_GotFocus(object sender, EventArgs e)

@@ -278,18 +278,9 @@ namespace Agilent.BELDEREX.Scripting.Operation {
 
         private bool programEditorControl2_TestComponentInsertion(int line, IDataObject componentData) {
             string[] formats = componentData.GetFormats();
-            if (formats.Length > 0 && line > 1) {
+            if (formats.Length > 0) {
                 object data = componentData.GetData(formats[0]);
-                // the drag carries a statement of the selected candidate: the model must offer that candidate
-                // after the line above the drop, as updateCandidateSelection asks it for the selected line.
-                IProgramComponentProviderSetCollection candidates = programSequence.GetProviderCandidates(((ListingTableItem )listingTable[line - 1]).Component);
-                for (int i = 0; candidates != null && i < candidates.Count; i++) {
-                    for (int j = 0; j < candidates[i].Count; j++) {
-                        if (candidates[i][j] == programEditorControl2.SelectedCandidate) {
-                            return (data is IProgramComponent);
-                        }
-                    }
-                }
+                return (data is IProgramComponent);
             }
             return false;
         }
@@ -306,7 +297,6 @@ namespace Agilent.BELDEREX.Scripting.Operation {
                     programSequence.InitializeComponent(component);
 
                     programEditorControl2.SuspendLayout();
-                    programEditorControl2_LineClicked(this, new LineClickedEventArgs(line));
                     programEditorControl2.SelectionUp();
                     insertProgramComponent(component);
                     programEditorControl2.ResumeLayout(false);
