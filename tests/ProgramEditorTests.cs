@@ -1,5 +1,8 @@
+using System;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Agilent.BELDEREX.Scripting.Program.ServiceInterface;
 using Agilent.BELDEREX.GuiModels;
 using Agilent.BELDEREX.Scripting.AutoHideWindow.Controls;
@@ -150,6 +153,33 @@ namespace Agilent.BELDEREX.Scripting.Operation.Tests
 				host.Editor.ResetWindowLayout();
 				Assert.Equal(AutoHideWindowHideStatus.Show, Pane(bay, "Candidates").HideStatus);
 			}
+		}
+
+		[Fact]
+		public void AClosedTabComesBackOnReset()
+		{
+			using (EditorHost host = new EditorHost())
+			{
+				AutoHideWindowBay bay = EditorHost.Find<AutoHideWindowBay>(host.Control);
+				host.Editor.ResetWindowLayout();
+				string[] layout = Layout(bay);
+				foreach (string tab in new[] { "Candidates", "Program List", "Program Editor" })
+				{
+					object close = typeof(AutoHideWindowPane).GetField("_buttonClose", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Pane(bay, tab));
+					EditorHost.Raise((Control)close, "OnClick", EventArgs.Empty);
+					Assert.DoesNotContain(tab, Layout(bay));
+					host.Editor.ResetWindowLayout();
+					Assert.Equal(layout, Layout(bay));
+				}
+				host.Click("End");
+				host.Insert("Loop");
+				Assert.Equal(new[] { "Loop", "End Loop", "End" }, host.Lines.Skip(2));
+			}
+		}
+
+		private static string[] Layout(AutoHideWindowBay bay)
+		{
+			return bay.Panes.Cast<AutoHideWindowPane>().Select(p => string.Join("|", p.TabPages.Cast<AutoHideWindowTabPage>().Select(t => t.Text))).ToArray();
 		}
 
 		private static AutoHideWindowPane Pane(AutoHideWindowBay bay, string tab)

@@ -664,6 +664,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
                 new ChangedPaneCompositionEventHandler(this.panDockOrCreate);
             this.autoHideWindowBay1.AfterMergedPaneAll +=
                 new ChangedPaneCompositionEventHandler(this.panDockOrCreate);
+            this.autoHideWindowBay1.BeforeCloseTabPageAll +=
+                new BeforeCloseTabPageEventHandler(this.autoHideWindowBay1_BeforeCloseTabPageAll);
             this.autoHideWindowBay1.MainPane.TabIndexChanged +=
                 new EventHandler(this.mainPane_controlAdded);
             this.autoHideWindowBay1.MainPane.AfterCreatePane +=
@@ -684,6 +686,13 @@ namespace Agilent.BELDEREX.Scripting.Operation
 
             this.firstVisibleFlg = false;
             this.autoHideWindowBay1.VisibleChanged += new EventHandler(autoHideWindowBay1_VisibleChanged);
+        }
+
+        // the three tab pages are fixed: a closed page is kept for ResetWindowLayout
+        private void autoHideWindowBay1_BeforeCloseTabPageAll(object sender, BeforeCloseTabPageEventArgs e)
+        {
+            for (int i = 0; i < e.DisposePages.Length; i++)
+                e.DisposePages[i] = false;
         }
 
         private void autoHideWindowBay1_VisibleChanged(object sender, EventArgs e)
@@ -1101,17 +1110,20 @@ namespace Agilent.BELDEREX.Scripting.Operation
 
         private void clearPanes()
         {
-            AutoHideWindowPane pane = this.autoHideWindowTabPage4.Parent as AutoHideWindowPane;
-            pane.Remove(this.autoHideWindowTabPage1);
-            if (pane != this.autoHideWindowBay1.MainPane)
+            AutoHideWindowPane pane = this.autoHideWindowTabPage1.Parent as AutoHideWindowPane;
+            if (pane != null)
+                pane.Remove(this.autoHideWindowTabPage1);
+            if (pane != null && pane != this.autoHideWindowBay1.MainPane)
+                this.autoHideWindowBay1.Remove(pane);
+            pane = this.autoHideWindowTabPage3.Parent as AutoHideWindowPane;
+            if (pane != null)
+                pane.Remove(this.autoHideWindowTabPage3);
+            if (pane != null && pane != this.autoHideWindowBay1.MainPane)
                 this.autoHideWindowBay1.Remove(pane);
             pane = this.autoHideWindowTabPage4.Parent as AutoHideWindowPane;
-            pane.Remove(this.autoHideWindowTabPage3);
-            if (pane != this.autoHideWindowBay1.MainPane)
-                this.autoHideWindowBay1.Remove(pane);
-            pane = this.autoHideWindowTabPage4.Parent as AutoHideWindowPane;
-            pane.Remove(this.autoHideWindowTabPage4);
-            if (pane != this.autoHideWindowBay1.MainPane)
+            if (pane != null)
+                pane.Remove(this.autoHideWindowTabPage4);
+            if (pane != null && pane != this.autoHideWindowBay1.MainPane)
                 this.autoHideWindowBay1.Remove(pane);
             this.autoHideWindowBay1.MainPane.DockPaneBottom = null;
             this.autoHideWindowBay1.MainPane.DockPaneRight = null;
