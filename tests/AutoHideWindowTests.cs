@@ -41,7 +41,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Tests
         }
 
         // What a mouse click on one of the library's buttons raises.
-        private static void Press(Control root, string button, string handler, EventArgs e)
+        internal static void Press(Control root, string button, string handler, EventArgs e)
         {
             Control c = root.Controls.Find(button, true)[0];
             typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using Agilent.BELDEREX.Scripting.Program.ServiceInterface;
 using Agilent.BELDEREX.GuiModels;
 using Agilent.BELDEREX.Scripting.AutoHideWindow.Controls;
@@ -165,8 +163,7 @@ namespace Agilent.BELDEREX.Scripting.Operation.Tests
 				string[] layout = Layout(bay);
 				foreach (string tab in new[] { "Candidates", "Program List", "Program Editor" })
 				{
-					object close = typeof(AutoHideWindowPane).GetField("_buttonClose", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Pane(bay, tab));
-					EditorHost.Raise((Control)close, "OnClick", EventArgs.Empty);
+					AutoHideWindow.Tests.AutoHideWindowTests.Press(Pane(bay, tab), "_buttonClose", "OnClick", EventArgs.Empty);
 					Assert.DoesNotContain(tab, Layout(bay));
 					host.Editor.ResetWindowLayout();
 					Assert.Equal(layout, Layout(bay));
