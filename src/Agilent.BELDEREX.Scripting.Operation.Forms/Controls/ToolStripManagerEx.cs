@@ -204,7 +204,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 
             //ToolStripContainerまたはフォーム
             Dictionary<string, ToolStripSettings> settingsCache = new Dictionary<string, ToolStripSettings>();
-            int fixedRootIndex = 0;
+            int fixedRootIndex = -1;
             int counter = -1;
 
             //ToolStripPanelを再登録する
@@ -217,7 +217,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
                     if (fixedRootIndex < 0)
                     {
                         //基点を同じ位置にする
-                        fixedRootIndex = counter;
+                        fixedRootIndex = counter + 1;
                     }
 
                     //指定フォーム内のToolStripPanelを取得する
