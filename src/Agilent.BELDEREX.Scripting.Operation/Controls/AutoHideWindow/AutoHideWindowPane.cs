@@ -251,7 +251,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
                         case AutoHideWindowDirection.Top:
                             if (this.Height - cp.Y < this.MinimumSize.Height)
                             {
-                                dx = (this.Height - this.MinimumSize.Height);
+                                dx = (this.Height - this.MinimumSize.Height) * -1;
                             }
                             else
                             {
@@ -261,7 +261,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
                         case AutoHideWindowDirection.Left:
                             if (this.Width - cp.X < this.MinimumSize.Width)
                             {
-                                dx = this.Width - this.MinimumSize.Width;
+                                dx = (this.Width - this.MinimumSize.Width) * -1;
                             }
                             else
                             {
