@@ -160,7 +160,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
             _menuitem.Add(m);
             m.Text = _text + "(&" + shortcut + ")";
             m.Click += new System.EventHandler(_method.Invoke);
-            m.Visible = _item0.Enabled;
+            m.Enabled = _item0.Enabled;
         }
         /// <summary>
         /// 画像の設定
