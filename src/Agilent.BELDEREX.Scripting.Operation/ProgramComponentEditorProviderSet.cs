@@ -57,19 +57,40 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				if( providerEntry.Test( target ) )
 				{
 					if( providerEntry is PluginSocketEditorProvider )
+					{
+						( providerEntry as PluginSocketEditorProvider ).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
 						( providerEntry as PluginSocketEditorProvider ).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
+					}
 					if( providerEntry is LocalVariablesDefinitionSubblockEditorProvider )
+					{
+						( providerEntry as LocalVariablesDefinitionSubblockEditorProvider ).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
 						( providerEntry as LocalVariablesDefinitionSubblockEditorProvider ).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
+					}
 					if( providerEntry is IfSubblockEditorProvider )
+					{
+						( providerEntry as IfSubblockEditorProvider ).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
 						( providerEntry as IfSubblockEditorProvider ).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
+					}
 					if( providerEntry is ElseIfSubblockEditorProvider )
+					{
+						( providerEntry as ElseIfSubblockEditorProvider ).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
 						( providerEntry as ElseIfSubblockEditorProvider ).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
+					}
 					if( providerEntry is ForSubblockEditorProvider)
+					{
+						( providerEntry as ForSubblockEditorProvider ).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
 						( providerEntry as ForSubblockEditorProvider ).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
+					}
 					if( providerEntry is AssignLineEditorProvider )
+					{
+						( providerEntry as AssignLineEditorProvider ).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
 						( providerEntry as AssignLineEditorProvider ).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
+					}
 					if( providerEntry is CommentLineEditorProvider)
+					{
+						( providerEntry as CommentLineEditorProvider ).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
 						( providerEntry as CommentLineEditorProvider ).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler( ProgramComponentEditorProviderSet_EditMenuChangeRequest );
+					}
 
 					return providerEntry;
 				}
