@@ -39,6 +39,10 @@ namespace Agilent.BELDEREX.Scripting.Operation
 			if( disposing ) {
 				targetChangeCompletion.Close();
 
+				if( editorProviderSet != null ) {
+					editorProviderSet.EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(editorProviderSet_EditMenuChangeRequest);
+				}
+
 				if( editor != null ) {
 					editor.Dispose();
 				}
@@ -63,6 +67,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
 			get { return this.editorProviderSet; }
 			set
 			{
+				if( this.editorProviderSet != null )
+					this.editorProviderSet.EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(editorProviderSet_EditMenuChangeRequest);
 				this.editorProviderSet = value;
 				RecreateControl();
 			}
@@ -139,6 +145,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				ProgramComponentEditor	lastProgramComponentEditor = editor;
 
 				editor = (ProgramComponentEditor) editorProviderSet.Create( editorTarget );
+				editorProviderSet.EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(editorProviderSet_EditMenuChangeRequest);
 				editorProviderSet.EditMenuChangeRequest += new EditMenuChangeRequestEventHandler(editorProviderSet_EditMenuChangeRequest);
 		
 				if( lastProgramComponentEditor != null )
