@@ -557,7 +557,10 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 				_penFace = null;
 			}
 
-			_brushFace = new LinearGradientBrush(this.ClientRectangle, this._colorFace1, this._colorFace2, this._gradiendMode);
+			Rectangle rcFace = this.ClientRectangle;
+			rcFace.Width = Math.Max(1, rcFace.Width);
+			rcFace.Height = Math.Max(1, rcFace.Height);
+			_brushFace = new LinearGradientBrush(rcFace, this._colorFace1, this._colorFace2, this._gradiendMode);
 			Blend b = new Blend();
 			b.Factors = new float[] { 0f, 0.7f, 1.0f };
 			b.Positions = new float[] { 0,  0.25f,  1 };
