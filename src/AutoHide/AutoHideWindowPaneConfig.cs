@@ -85,6 +85,9 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
     public AutoHideWindowPaneConfig(AutoHideWindowPane pane)
     {
       _pane = pane;
+      RootIndex = -1;
+      RightPaneIndex = -1;
+      BottomPaneIndex = -1;
       SelectedIndex = pane.SelectedIndex;
     }
 
