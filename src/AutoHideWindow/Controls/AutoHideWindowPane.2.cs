@@ -835,7 +835,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
             w, h);
         }
       case AutoHideWindowDirection.Bottom: {
-          int h = Math.Max(parent.MinimumSize.Height, parent.DockRect.Height - parent.MinimumSize.Height - bay.DockSplitWidth);
+          int h = Math.Max(pane.MinimumSize.Height, pane.DockRect.Bottom - parent.DockRect.Bottom - bay.DockSplitWidth);
           int w = parent.DockRect.Width;
           int y = parent.DockRect.Bottom;
           return new Rectangle(
