@@ -362,6 +362,12 @@ namespace Agilent.BELDEREX.Scripting.Operation
             {
                 updateButton(page, i, brokerSet[i]);
             }
+
+            for (int i = page.Controls.Count - 1; i >= brokerSet.Count; i--)
+            {
+                page.Controls[i].Dispose();
+            }
+            page_SizeChanged(page, EventArgs.Empty);
         }
 
         private void updateButton(TabPage page, int index, OperationBroker broker)
