@@ -814,7 +814,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 			public int IndexOfKey(string key)
 			{
 				if (ContainsKey(key))
-					return _owner.Controls.IndexOfKey(key);
+					return _items.IndexOf((AutoHideWindowTabPage)_owner.Controls[key]);
 				else
 					return -1;
 			}
