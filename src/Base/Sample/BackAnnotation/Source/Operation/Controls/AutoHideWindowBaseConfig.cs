@@ -198,6 +198,15 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
                 this.BackColor             = SystemColors.Control;
                 this.BarColor              = SystemColors.Control;
                 this.Font                  = SystemFonts.DefaultFont;
+                this.UseCloseButton        = true;
+                this.TextOnFloating        = "ƒtƒ\u008D\u0081[ƒeƒBƒ“ƒO(&F)";
+                this.TextOnFixedPane       = "ŒÅ’èƒyƒCƒ“(&N)";
+                this.TextOnDocking         = "&Dockable";
+                this.TextOnAutoShow        = "&Automatic Hide";
+                this.TextOnClose           = "&Close";
+                this.TextOnCloseRightSide  = "Close all &right panes";
+                this.TextOnCloseLeftSide   = "Close all &left panes.";
+                this.TextOnCloseAll        = "Close &all panes";
                 
             } else {
                 this._initialized = true;
