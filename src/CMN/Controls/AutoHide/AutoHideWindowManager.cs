@@ -28,6 +28,9 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
             this.m_BackColor = SystemColors.Control;
             this.m_ButtonShowShadow = true;
             this.m_LinearGradientMode = LinearGradientMode.ForwardDiagonal;
+            CreateMiddle();
+            CreateHighLights();
+            _MenuStrigpGB = AutoHideWindowDummyForm.MargeColor(m_BackColor, Color.Black, 0.9);
         }
         #endregion
         #region IAutoHideWindowAppearance Member
