@@ -46,18 +46,22 @@ namespace Agilent.BELDEREX.Scripting.Operation
 				{
 					if(provider is NumericVariableEditorProvider)
 					{	// セットメニュー要求イベント
+						((NumericVariableEditorProvider)provider).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 						((NumericVariableEditorProvider)provider).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 					}
 					if(provider is VectorDataVariableEditorProvider)
 					{	// セットメニュー要求イベント
+						((VectorDataVariableEditorProvider)provider).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 						((VectorDataVariableEditorProvider)provider).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 					}
 					if(provider is StringVariableEditorProvider)
 					{	// セットメニュー要求イベント
+						((StringVariableEditorProvider)provider).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 						((StringVariableEditorProvider)provider).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 					}
 					if(provider is ChannelVariableEditorProvider)
 					{	// セットメニュー要求イベント
+						((ChannelVariableEditorProvider)provider).EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 						((ChannelVariableEditorProvider)provider).EditMenuChangeRequest += new EditMenuChangeRequestEventHandler(this.LocalVariableEditorProviderSet_EditMenuChangeRequest);
 					}
 					return provider;
