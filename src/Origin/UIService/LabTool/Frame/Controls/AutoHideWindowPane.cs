@@ -263,6 +263,14 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 							tc._buttonR.Direction = ButtonPin.PinDirection.Bottom;
 							break;
 					}
+					if (horizontal>0)
+					{
+						maxRightPoint = tc._buttonR.Left;
+					}
+					else
+					{
+						maxBottomPoint = tc._buttonR.Top;
+					}
 					#endregion
 					//开始计算每个按钮的位置
 					Point pos = new Point(
@@ -660,6 +668,14 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 					leftTab,toptab);
 
 				tc.ClearMenu();
+				if (horizontal>0)
+				{
+					maxRightPoint = tc._buttonR.Left;
+				}
+				else
+				{
+					maxBottomPoint = tc._buttonR.Top;
+				}
 				bool endpos = false;
 
 
