@@ -91,7 +91,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls {
 				return this.b_BarColor;
 			}
 			set {
-				if(!this.b_BarColor.Equals(this.BackColor)) {
+				if(!this.b_BarColor.Equals(value)) {
 					this.b_BarColor = value;
 					this._tabbar.BackColorTemp = value;
 				}
