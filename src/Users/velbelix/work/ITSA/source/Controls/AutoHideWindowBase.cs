@@ -494,6 +494,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
                 AutoHideWindowBase base_root = root as AutoHideWindowBase;
 
                 this.e_beforeCloseTabPage += base_root.e_beforeCloseTabPage;
+                this.e_afterCloseTabPage += base_root.e_afterCloseTabPage;
                 this.e_beforeClosePane += base_root.e_beforeClosePane;
                 this.e_changedSelectedIndex += base_root.e_changedSelectedIndex;
                 this.e_afterCreatePane += base_root.e_afterCreatePane;
