@@ -115,7 +115,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
             {
                 this.lockedCategories.Remove(category);
             }
-            if (this.toolStrip != null)
+            if ((this.toolStrip != null) && (this.lockedCategories.Count == 0))
             {
                 this.toolStrip.Enabled = true;
             }
@@ -334,10 +334,11 @@ namespace Agilent.BELDEREX.Scripting.Operation
                 this.toolStrip.ImageScalingSize = new System.Drawing.Size(64, 64);
                 this.toolStrip.TabStop = false;
                 this.Controls.Add(this.toolStrip);
+            }
 
                 if (this.brokerSet != null)
                 {
-                    for (int i = 0; i < this.brokerSet.Count; i++)
+                    for (int i = this.toolStrip.Items.Count; i < this.brokerSet.Count; i++)
                     {
                         System.Windows.Forms.ToolStripButton toggleButton = new System.Windows.Forms.ToolStripButton();
 
@@ -349,9 +350,11 @@ namespace Agilent.BELDEREX.Scripting.Operation
                         toggleButton.ImageTransparentColor = System.Drawing.Color.Magenta;
                         toggleButton.Size = new System.Drawing.Size(68, 68);
                     }
+                    for (int i = this.toolStrip.Items.Count - 1; i >= this.brokerSet.Count; i--)
+                    {
+                        this.toolStrip.Items[i].Dispose();
+                    }
                 }
-
-            }
 
                 if (this.brokerSet != null)
                 {
