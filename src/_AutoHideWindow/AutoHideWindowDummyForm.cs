@@ -133,7 +133,6 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 
           if (this.Bounds.Equals(bounds) == false)
           {
-            invalidate = false;
             this.Bounds = bounds; 
           }
 
