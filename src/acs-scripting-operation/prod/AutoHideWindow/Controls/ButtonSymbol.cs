@@ -252,7 +252,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
 				_penFace = null;
 			}
 
-            Rectangle rect = new Rectangle(0, 0,this.Width, this.Height);
+            Rectangle rect = new Rectangle(0, 0, Math.Max(1, this.Width), Math.Max(1, this.Height));
             _brushFace = new LinearGradientBrush
             ( 
                 rect , 
