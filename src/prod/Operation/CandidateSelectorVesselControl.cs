@@ -210,7 +210,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
             {
                 TabPage selectedPage = null;
                 string keepSelectedLabel = null;
-                if (this.tabControl.SelectedTab != null && this.tabControl.SelectedTab.Controls[0] is ICandidateSelectorControl)
+                if (this.tabControl.SelectedTab != null && this.tabControl.SelectedTab.Controls.Count > 0 && this.tabControl.SelectedTab.Controls[0] is ICandidateSelectorControl)
                 {
                     keepSelectedLabel = this.tabControl.SelectedTab.Text;
                 }
@@ -251,7 +251,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
                     }
                 }
 
-                if (createdNewTab)
+                if (createdNewTab || this.tabControl.TabPages.Count != tabs.Count + this.coordinators.Length)
                 {
                     this.tabControl.TabPages.Clear();
                     this.tabControl.TabPages.AddRange(((TabPage[])(tabs.ToArray(typeof(TabPage)))));
@@ -380,7 +380,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
         {
             for (int i = 0; i < this.tabControl.TabPages.Count; ++i)
             {
-                if (this.tabControl.TabPages[i].Text == label && this.tabControl.TabPages[i].Controls[0] is ICandidateSelectorControl)
+                if (this.tabControl.TabPages[i].Text == label && this.tabControl.TabPages[i].Controls.Count > 0 && this.tabControl.TabPages[i].Controls[0] is ICandidateSelectorControl)
                 {
                     return this.tabControl.TabPages[i];
                 }
