@@ -181,6 +181,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		public void AddLine(String item)
 		{
 			this.listing.Add(item);
+			this.listBoxMaxItemWidth.Invalidate = true;
+			this.OnResize(EventArgs.Empty);
 		}
 		
 		/// <summary>
@@ -1356,7 +1358,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		/// <param name="line">表示する行</param>
 		private void DisplayOnTop(int line)
 		{
-			if(listing.Count <= line)
+			if(0 > line || listing.Count <= line)
 			{
 				return;
 			}
@@ -1453,7 +1455,8 @@ namespace Agilent.BELDEREX.Scripting.Operation
 		{
 			get
 			{
-				return this.listingListView.TopItem.Index;
+				ListViewItem topItem = this.listingListView.TopItem;
+				return (null == topItem) ? 0 : topItem.Index;
 			}
 		}
 		
