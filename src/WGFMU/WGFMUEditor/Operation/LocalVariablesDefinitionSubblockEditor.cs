@@ -175,6 +175,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
 			LocalVariableEditor newEditor = (LocalVariableEditor) this.editorProviderSet.Create(definition);
 			string caption = this.editorProviderSet.GetCaption(definition);
 
+			this.editorProviderSet.EditMenuChangeRequest -= new EditMenuChangeRequestEventHandler(this.editorProviderSet_EditMenuChangeRequest);
 			this.editorProviderSet.EditMenuChangeRequest += new EditMenuChangeRequestEventHandler(this.editorProviderSet_EditMenuChangeRequest);
 
 			this.variablesEditorControl.AddControl((LocalVariableEditorControl)newEditor.Gui, caption);
