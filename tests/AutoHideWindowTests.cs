@@ -1,9 +1,9 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Agilent.BELDEREX.Scripting.AutoHideWindow.Controls;
+using Agilent.BELDEREX.Scripting.Operation.Tests;
 using Xunit;
 
 namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Tests
@@ -43,8 +43,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Tests
         // What a mouse click on one of the library's buttons raises.
         internal static void Press(Control root, string button, string handler, EventArgs e)
         {
-            Control c = root.Controls.Find(button, true)[0];
-            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
+            EditorHost.Raise(root.Controls.Find(button, true)[0], handler, e);
             Application.DoEvents();
         }
 
@@ -99,6 +98,35 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Tests
             Assert.Equal(width, pane.Width);
             for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; )
                 Application.DoEvents(); // lets the auto show timer retire
+        }
+
+        [Fact]
+        public void TabsThatDoNotFitGoToTheScrollButton()
+        {
+            AutoHideWindowPane pane = Pane(AutoHideWindowDirection.Left, "first tab", "second tab", "third tab", "fourth tab", "fifth tab", "sixth tab");
+            pane.SelectTab(pane.TabPages[0]);
+            Application.DoEvents();
+
+            Control scroll = pane.Controls.Find("_buttonR", false)[0];
+            Assert.True(scroll.Visible);
+            Control[] tabs = pane.Controls.Cast<Control>().Where(c => c.GetType().Name == "AutoHideWindowTabButton" && c.Visible).ToArray();
+            Assert.InRange(tabs.Length, 1, 5);
+            Assert.All(tabs, tab => Assert.True(tab.Right <= scroll.Left));
+        }
+
+        [Fact]
+        public void SplitterDraggedPastTheMinimumLeavesThePaneAtItsMinimum()
+        {
+            AutoHideWindowPane pane = Pane(AutoHideWindowDirection.Right, "a");
+            pane.MinimumSize = new Size(60, 60);
+            int width = pane.Width;
+
+            // the pane's left edge, dragged past its right edge
+            EditorHost.Raise(pane, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 1, 50, 0));
+            EditorHost.Raise(pane, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, width + 50, 50, 0));
+            Application.DoEvents();
+
+            Assert.Equal(pane.MinimumSize.Width, pane.Width);
         }
 
         [Fact]
@@ -157,6 +185,13 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Tests
             strip.Items.Add(new ToolStripButton("y") { Name = "y" });
             panel.Join(strip);
             form.Controls.Add(panel);
+            ToolStripPanel inner = new ToolStripPanel { Name = "inner", Dock = DockStyle.Top };
+            ToolStrip other = new ToolStrip { Name = "other" };
+            other.Items.Add(new ToolStripButton("z") { Name = "z" });
+            inner.Join(other);
+            Panel holder = new Panel { Dock = DockStyle.Bottom };
+            holder.Controls.Add(inner);
+            form.Controls.Add(holder);
             ToolStripManagerEx saved = new ToolStripManagerEx(form);
 
             strip.Items.Insert(0, strip.Items[1]);
@@ -164,6 +199,12 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Tests
 
             Assert.Equal(new[] { "x", "y" }, strip.Items.Cast<ToolStripItem>().Select(i => i.Name));
             Assert.Same(panel, strip.Parent);
+
+            // a form without the first saved panel gets the others back
+            form.Controls.Remove(panel);
+            Assert.True(saved.LoadFrom(form));
+            Assert.Same(inner, other.Parent);
+            Assert.Equal("z", other.Items[0].Name);
         }
 
         [Fact]
