@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Agilent.BELDEREX.Scripting.Operation.Tests
 {
-	/// <summary>Issue 9: inspecting variables while debugging, through ProgramEditor2 as the program joins it.</summary>
+	/// <summary>Inspecting variables while debugging, through ProgramEditor2 as the program joins it.</summary>
 	public class InspectorTests
 	{
 		[Fact]
