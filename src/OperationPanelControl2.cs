@@ -354,10 +354,7 @@ namespace Agilent.BELDEREX.Scripting.Operation
                     {
                         this.toolStrip.Items[i].Dispose();
                     }
-                }
 
-                if (this.brokerSet != null)
-                {
                     for (int i = 0; i < brokerSet.Count; i++)
                     {
                         System.Windows.Forms.ToolStripButton button = (System.Windows.Forms.ToolStripButton)this.toolStrip.Items[i];
