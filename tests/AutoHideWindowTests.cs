@@ -177,6 +177,12 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Tests
         }
 
         [Fact]
+        public void AConfigWithoutARootTakesTheTextColorForInactiveText()
+        {
+            Assert.Equal(SystemColors.ControlText, new AutoHideWindowBaseConfig(null).ForeColor2);
+        }
+
+        [Fact]
         public void ToolStripManagerExRestoresTheSavedToolStripLayout()
         {
             ToolStripPanel panel = new ToolStripPanel { Name = "top", Dock = DockStyle.Top };

@@ -194,7 +194,7 @@ namespace Agilent.BELDEREX.Scripting.AutoHideWindow.Controls
                 this.AutoShowInterval           = 500;
                 this.AlwaysHoverAutoShow              = false;
                 this.ForeColor             = SystemColors.ControlText;
-                this.ForeColor2             = this.ForeColor2;
+                this.ForeColor2             = this.ForeColor;
                 this.BackColor             = SystemColors.Control;
                 this.BarColor              = SystemColors.Control;
                 this.Font                  = SystemFonts.DefaultFont;
